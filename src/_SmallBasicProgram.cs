@@ -9,6 +9,8 @@ internal sealed class _SmallBasicProgram
     private static Primitive x_choice;
     private static Primitive y_choice;
 
+    private static void Main() => _Main();
+
     internal static void _Main()
     {
         SmallBasicApplication.BeginProgram();
