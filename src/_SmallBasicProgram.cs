@@ -31,7 +31,7 @@ internal sealed class _SmallBasicProgram
 
         // Y axis
         GraphicsWindow.BrushColor = (Primitive)"BurlyWood";
-        GraphicsWindow.FillRectangle((Primitive)0d, (Primitive)0d, (Primitive)50d, (Primitive)600d);
+        GraphicsWindow.FillRectangle((Primitive)0d, (Primitive)0d, (Primitive)50d, (Primitive)550d);
         GraphicsWindow.BrushColor = (Primitive)"Black";
         GraphicsWindow.FontSize = (Primitive)16d;
         i = (Primitive)100d;

@@ -1,4 +1,4 @@
-// A replacement of the Small Basic runtime library, from what src/ calls, drawn with Windows Forms.
+// A replacement of the Small Basic runtime library, drawn with Windows Forms.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -65,7 +65,7 @@ public static class GraphicsWindow
         };
         window.Paint += (_, e) => { lock (drawn) drawn.ForEach(shape => shape.Draw(e.Graphics)); };
         new Thread(() => Application.Run(window)) { IsBackground = true }.Start();
-        while (!window.IsHandleCreated) Thread.Sleep(10);
+        while (Application.OpenForms.Count == 0) Thread.Sleep(10);
     }
 
     public static void FillRectangle(Primitive x, Primitive y, Primitive width, Primitive height)

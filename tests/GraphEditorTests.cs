@@ -7,7 +7,7 @@ using Xunit;
 
 public class GraphEditorTests
 {
-    // Checks the window each time the program asks for a line, then types one.
+    // At each prompt, checks the window, then types a line.
     private class Keyboard : TextReader
     {
         private int asked;
@@ -19,6 +19,7 @@ public class GraphEditorTests
                 case 0:
                     AssertPixel(Color.BurlyWood, 25, 10);
                     AssertPixel(Color.SandyBrown, 55, 590);
+                    AssertPixel(Color.Black, 25, 575);
                     AssertBars(200);
                     return "3";
                 case 1:
@@ -38,7 +39,7 @@ public class GraphEditorTests
         Assert.Equal(color.ToArgb(), window.GetPixel(x, y).ToArgb());
     }
 
-    // Bar 3 ends at row bar3Top, the others at row 200 (the 700 level).
+    // Bar 3 ends at row bar3Top, the others at 200 (the 700 level).
     private static void AssertBars(int bar3Top)
     {
         for (var bar = 0; bar < 16; bar++)
@@ -64,7 +65,7 @@ public class GraphEditorTests
             { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true });
         program.StandardInput.WriteLine("exit");
         Assert.True(program.WaitForExit(30000));
-        Assert.InRange(run.ElapsedMilliseconds, 2000, 30000);
+        Assert.True(run.ElapsedMilliseconds >= 2000);
         Assert.Equal(0, program.ExitCode);
         Assert.Contains("Thanks for playing!\nThe program will end in 2 seconds\n", program.StandardOutput.ReadToEnd());
     }
