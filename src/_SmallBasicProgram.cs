@@ -100,8 +100,4 @@ internal sealed class _SmallBasicProgram
         TextWindow.PauseIfVisible();
         SmallBasicApplication.EndProgram();
     }
-
-    public _SmallBasicProgram()
-    {
-    }
 }
